@@ -6,6 +6,90 @@ namespace Chat
 {
 
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("slice2cs", "3.4.1")]
+    public interface MessageReceiver : Ice.Object
+    {
+        void onMessage(string sender, string msg, Ice.Current current__);
+    }
+
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("slice2cs", "3.4.1")]
+    public interface Room : Ice.Object
+    {
+        bool login(string user, Chat.MessageReceiverPrx receiver, Ice.Current current__);
+
+        void logout(string user, Ice.Current current__);
+
+        void sendMessage(string user, string message, Ice.Current current__);
+    }
+
+    public delegate void Callback_MessageReceiver_onMessage();
+
+    public delegate void Callback_Room_login(bool ret__);
+
+    public delegate void Callback_Room_logout();
+
+    public delegate void Callback_Room_sendMessage();
+
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("slice2cs", "3.4.1")]
+    public interface MessageReceiverPrx : Ice.ObjectPrx
+    {
+        void onMessage(string sender, string msg);
+        void onMessage(string sender, string msg, global::System.Collections.Generic.Dictionary<string, string> context__);
+
+        Ice.AsyncResult<Chat.Callback_MessageReceiver_onMessage> begin_onMessage(string sender, string msg);
+        Ice.AsyncResult<Chat.Callback_MessageReceiver_onMessage> begin_onMessage(string sender, string msg, global::System.Collections.Generic.Dictionary<string, string> ctx__);
+        Ice.AsyncResult begin_onMessage(string sender, string msg, Ice.AsyncCallback cb__, object cookie__);
+        Ice.AsyncResult begin_onMessage(string sender, string msg, global::System.Collections.Generic.Dictionary<string, string> ctx__, Ice.AsyncCallback cb__, object cookie__);
+        void end_onMessage(Ice.AsyncResult r__);
+    }
+
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("slice2cs", "3.4.1")]
+    public interface RoomPrx : Ice.ObjectPrx
+    {
+        bool login(string user, Chat.MessageReceiverPrx receiver);
+        bool login(string user, Chat.MessageReceiverPrx receiver, global::System.Collections.Generic.Dictionary<string, string> context__);
+
+        Ice.AsyncResult<Chat.Callback_Room_login> begin_login(string user, Chat.MessageReceiverPrx receiver);
+        Ice.AsyncResult<Chat.Callback_Room_login> begin_login(string user, Chat.MessageReceiverPrx receiver, global::System.Collections.Generic.Dictionary<string, string> ctx__);
+        Ice.AsyncResult begin_login(string user, Chat.MessageReceiverPrx receiver, Ice.AsyncCallback cb__, object cookie__);
+        Ice.AsyncResult begin_login(string user, Chat.MessageReceiverPrx receiver, global::System.Collections.Generic.Dictionary<string, string> ctx__, Ice.AsyncCallback cb__, object cookie__);
+        bool end_login(Ice.AsyncResult r__);
+
+        void logout(string user);
+        void logout(string user, global::System.Collections.Generic.Dictionary<string, string> context__);
+
+        Ice.AsyncResult<Chat.Callback_Room_logout> begin_logout(string user);
+        Ice.AsyncResult<Chat.Callback_Room_logout> begin_logout(string user, global::System.Collections.Generic.Dictionary<string, string> ctx__);
+        Ice.AsyncResult begin_logout(string user, Ice.AsyncCallback cb__, object cookie__);
+        Ice.AsyncResult begin_logout(string user, global::System.Collections.Generic.Dictionary<string, string> ctx__, Ice.AsyncCallback cb__, object cookie__);
+        void end_logout(Ice.AsyncResult r__);
+
+        void sendMessage(string user, string message);
+        void sendMessage(string user, string message, global::System.Collections.Generic.Dictionary<string, string> context__);
+
+        Ice.AsyncResult<Chat.Callback_Room_sendMessage> begin_sendMessage(string user, string message);
+        Ice.AsyncResult<Chat.Callback_Room_sendMessage> begin_sendMessage(string user, string message, global::System.Collections.Generic.Dictionary<string, string> ctx__);
+        Ice.AsyncResult begin_sendMessage(string user, string message, Ice.AsyncCallback cb__, object cookie__);
+        Ice.AsyncResult begin_sendMessage(string user, string message, global::System.Collections.Generic.Dictionary<string, string> ctx__, Ice.AsyncCallback cb__, object cookie__);
+        void end_sendMessage(Ice.AsyncResult r__);
+    }
+
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("slice2cs", "3.4.1")]
+    public interface MessageReceiverDel_ : Ice.ObjectDel_
+    {
+        void onMessage(string sender, string msg, global::System.Collections.Generic.Dictionary<string, string> context__);
+    }
+
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("slice2cs", "3.4.1")]
+    public interface RoomDel_ : Ice.ObjectDel_
+    {
+        bool login(string user, Chat.MessageReceiverPrx receiver, global::System.Collections.Generic.Dictionary<string, string> context__);
+
+        void logout(string user, global::System.Collections.Generic.Dictionary<string, string> context__);
+
+        void sendMessage(string user, string message, global::System.Collections.Generic.Dictionary<string, string> context__);
+    }
+
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("slice2cs", "3.4.1")]
     [global::System.Runtime.InteropServices.ComVisibleAttribute(false)]
     public abstract class MessageReceiverDisp_ : Ice.ObjectImpl, MessageReceiver, _System.ICloneable
     {
@@ -948,6 +1032,346 @@ namespace Chat
             {
                 handler__.reclaimOutgoing(og__);
             }
+        }
+    }
+
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("slice2cs", "3.4.1")]
+    [global::System.Runtime.InteropServices.ComVisibleAttribute(false)]
+    public abstract class RoomDisp_ : Ice.ObjectImpl, Room, _System.ICloneable
+    {
+        public abstract bool login(string user, Chat.MessageReceiverPrx receiver, Ice.Current current__);
+
+        public abstract void logout(string user, Ice.Current current__);
+
+        public abstract void sendMessage(string user, string message, Ice.Current current__);
+
+        public new static readonly string[] ids__ =
+        {
+            "::Chat::Room",
+            "::Ice::Object"
+        };
+
+        public override bool ice_isA(string s)
+        {
+            return _System.Array.BinarySearch(ids__, s, IceUtilInternal.StringUtil.OrdinalStringComparer) >= 0;
+        }
+
+        public override bool ice_isA(string s, Ice.Current current__)
+        {
+            return _System.Array.BinarySearch(ids__, s, IceUtilInternal.StringUtil.OrdinalStringComparer) >= 0;
+        }
+
+        public override string[] ice_ids()
+        {
+            return ids__;
+        }
+
+        public override string[] ice_ids(Ice.Current current__)
+        {
+            return ids__;
+        }
+
+        public override string ice_id()
+        {
+            return ids__[0];
+        }
+
+        public override string ice_id(Ice.Current current__)
+        {
+            return ids__[0];
+        }
+
+        public static Ice.DispatchStatus login___(Room obj__, IceInternal.Incoming inS__, Ice.Current current__)
+        {
+            checkMode__(Ice.OperationMode.Normal, current__.mode);
+            IceInternal.BasicStream istr__ = inS__.istr();
+            istr__.startReadEncaps();
+            string iceP_user;
+            Chat.MessageReceiverPrx iceP_receiver;
+            iceP_user = istr__.readString();
+            iceP_receiver = Chat.MessageReceiverPrxHelper.read__(istr__);
+            istr__.endReadEncaps();
+            IceInternal.BasicStream os__ = inS__.ostr();
+            bool ret__ = obj__.login(iceP_user, iceP_receiver, current__);
+            os__.writeBool(ret__);
+            return Ice.DispatchStatus.DispatchOK;
+        }
+
+        public static Ice.DispatchStatus logout___(Room obj__, IceInternal.Incoming inS__, Ice.Current current__)
+        {
+            checkMode__(Ice.OperationMode.Normal, current__.mode);
+            IceInternal.BasicStream istr__ = inS__.istr();
+            istr__.startReadEncaps();
+            string iceP_user;
+            iceP_user = istr__.readString();
+            istr__.endReadEncaps();
+            obj__.logout(iceP_user, current__);
+            return Ice.DispatchStatus.DispatchOK;
+        }
+
+        public static Ice.DispatchStatus sendMessage___(Room obj__, IceInternal.Incoming inS__, Ice.Current current__)
+        {
+            checkMode__(Ice.OperationMode.Normal, current__.mode);
+            IceInternal.BasicStream istr__ = inS__.istr();
+            istr__.startReadEncaps();
+            string iceP_user;
+            string iceP_message;
+            iceP_user = istr__.readString();
+            iceP_message = istr__.readString();
+            istr__.endReadEncaps();
+            obj__.sendMessage(iceP_user, iceP_message, current__);
+            return Ice.DispatchStatus.DispatchOK;
+        }
+
+        private static string[] all__ =
+        {
+            "ice_id",
+            "ice_ids",
+            "ice_isA",
+            "ice_ping",
+            "login",
+            "logout",
+            "sendMessage"
+        };
+
+        public override Ice.DispatchStatus
+        dispatch__(IceInternal.Incoming inS__, Ice.Current current__)
+        {
+            int pos = _System.Array.BinarySearch(all__, current__.operation, IceUtilInternal.StringUtil.OrdinalStringComparer);
+            if(pos < 0)
+            {
+                throw new Ice.OperationNotExistException(current__.id, current__.facet, current__.operation);
+            }
+
+            switch(pos)
+            {
+                case 0:
+                {
+                    return ice_id___(this, inS__, current__);
+                }
+                case 1:
+                {
+                    return ice_ids___(this, inS__, current__);
+                }
+                case 2:
+                {
+                    return ice_isA___(this, inS__, current__);
+                }
+                case 3:
+                {
+                    return ice_ping___(this, inS__, current__);
+                }
+                case 4:
+                {
+                    return login___(this, inS__, current__);
+                }
+                case 5:
+                {
+                    return logout___(this, inS__, current__);
+                }
+                case 6:
+                {
+                    return sendMessage___(this, inS__, current__);
+                }
+            }
+
+            _System.Diagnostics.Debug.Assert(false);
+            throw new Ice.OperationNotExistException(current__.id, current__.facet, current__.operation);
+        }
+    }
+
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("slice2cs", "3.4.1")]
+    [global::System.Runtime.InteropServices.ComVisibleAttribute(false)]
+    public sealed class RoomDelM_ : Ice.ObjectDelM_, RoomDel_
+    {
+        public bool login(string user, Chat.MessageReceiverPrx receiver, global::System.Collections.Generic.Dictionary<string, string> context__)
+        {
+            IceInternal.Outgoing og__ = handler__.getOutgoing("login", Ice.OperationMode.Normal, context__);
+            try
+            {
+                try
+                {
+                    IceInternal.BasicStream os__ = og__.ostr();
+                    os__.writeString(user);
+                    Chat.MessageReceiverPrxHelper.write__(os__, receiver);
+                }
+                catch(Ice.LocalException ex)
+                {
+                    og__.abort(ex);
+                }
+                bool ok__ = og__.invoke();
+                try
+                {
+                    if(!ok__)
+                    {
+                        try
+                        {
+                            og__.throwUserException();
+                        }
+                        catch(Ice.UserException ex)
+                        {
+                            throw new Ice.UnknownUserException(ex.ice_name(), ex);
+                        }
+                    }
+                    IceInternal.BasicStream is__ = og__.istr();
+                    is__.startReadEncaps();
+                    bool ret__;
+                    ret__ = is__.readBool();
+                    is__.endReadEncaps();
+                    return ret__;
+                }
+                catch(Ice.LocalException ex__)
+                {
+                    throw new IceInternal.LocalExceptionWrapper(ex__, false);
+                }
+            }
+            finally
+            {
+                handler__.reclaimOutgoing(og__);
+            }
+        }
+
+        public void logout(string user, global::System.Collections.Generic.Dictionary<string, string> context__)
+        {
+            IceInternal.Outgoing og__ = handler__.getOutgoing("logout", Ice.OperationMode.Normal, context__);
+            try
+            {
+                try
+                {
+                    IceInternal.BasicStream os__ = og__.ostr();
+                    os__.writeString(user);
+                }
+                catch(Ice.LocalException ex)
+                {
+                    og__.abort(ex);
+                }
+                bool ok__ = og__.invoke();
+                if(!og__.istr().isEmpty())
+                {
+                    try
+                    {
+                        if(!ok__)
+                        {
+                            try
+                            {
+                                og__.throwUserException();
+                            }
+                            catch(Ice.UserException ex)
+                            {
+                                throw new Ice.UnknownUserException(ex.ice_name(), ex);
+                            }
+                        }
+                        og__.istr().skipEmptyEncaps();
+                    }
+                    catch(Ice.LocalException ex)
+                    {
+                        throw new IceInternal.LocalExceptionWrapper(ex, false);
+                    }
+                }
+            }
+            finally
+            {
+                handler__.reclaimOutgoing(og__);
+            }
+        }
+
+        public void sendMessage(string user, string message, global::System.Collections.Generic.Dictionary<string, string> context__)
+        {
+            IceInternal.Outgoing og__ = handler__.getOutgoing("sendMessage", Ice.OperationMode.Normal, context__);
+            try
+            {
+                try
+                {
+                    IceInternal.BasicStream os__ = og__.ostr();
+                    os__.writeString(user);
+                    os__.writeString(message);
+                }
+                catch(Ice.LocalException ex)
+                {
+                    og__.abort(ex);
+                }
+                bool ok__ = og__.invoke();
+                if(!og__.istr().isEmpty())
+                {
+                    try
+                    {
+                        if(!ok__)
+                        {
+                            try
+                            {
+                                og__.throwUserException();
+                            }
+                            catch(Ice.UserException ex)
+                            {
+                                throw new Ice.UnknownUserException(ex.ice_name(), ex);
+                            }
+                        }
+                        og__.istr().skipEmptyEncaps();
+                    }
+                    catch(Ice.LocalException ex)
+                    {
+                        throw new IceInternal.LocalExceptionWrapper(ex, false);
+                    }
+                }
+            }
+            finally
+            {
+                handler__.reclaimOutgoing(og__);
+            }
+        }
+    }
+
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("slice2cs", "3.4.1")]
+    [global::System.Runtime.InteropServices.ComVisibleAttribute(false)]
+    public sealed class MessageReceiverDelD_ : Ice.ObjectDelD_, MessageReceiverDel_
+    {
+        public void onMessage(string sender, string msg, global::System.Collections.Generic.Dictionary<string, string> context__)
+        {
+            Ice.Current current__ = initCurrent__("onMessage", Ice.OperationMode.Normal, context__);
+            MessageReceiver obj__ = servant__ as MessageReceiver;
+            if(obj__ == null)
+            {
+                throw new Ice.OperationNotExistException(current__.id, current__.facet, current__.operation);
+            }
+            obj__.onMessage(sender, msg, current__);
+        }
+    }
+
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("slice2cs", "3.4.1")]
+    [global::System.Runtime.InteropServices.ComVisibleAttribute(false)]
+    public sealed class RoomDelD_ : Ice.ObjectDelD_, RoomDel_
+    {
+        public bool login(string user, Chat.MessageReceiverPrx receiver, global::System.Collections.Generic.Dictionary<string, string> context__)
+        {
+            Ice.Current current__ = initCurrent__("login", Ice.OperationMode.Normal, context__);
+            Room obj__ = servant__ as Room;
+            if(obj__ == null)
+            {
+                throw new Ice.OperationNotExistException(current__.id, current__.facet, current__.operation);
+            }
+            return obj__.login(user, receiver, current__);
+        }
+
+        public void logout(string user, global::System.Collections.Generic.Dictionary<string, string> context__)
+        {
+            Ice.Current current__ = initCurrent__("logout", Ice.OperationMode.Normal, context__);
+            Room obj__ = servant__ as Room;
+            if(obj__ == null)
+            {
+                throw new Ice.OperationNotExistException(current__.id, current__.facet, current__.operation);
+            }
+            obj__.logout(user, current__);
+        }
+
+        public void sendMessage(string user, string message, global::System.Collections.Generic.Dictionary<string, string> context__)
+        {
+            Ice.Current current__ = initCurrent__("sendMessage", Ice.OperationMode.Normal, context__);
+            Room obj__ = servant__ as Room;
+            if(obj__ == null)
+            {
+                throw new Ice.OperationNotExistException(current__.id, current__.facet, current__.operation);
+            }
+            obj__.sendMessage(user, message, current__);
         }
     }
 }
