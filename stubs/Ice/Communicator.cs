@@ -105,8 +105,8 @@ namespace Ice
         {
             lock(adapters_)
             {
-                ObjectAdapter a = adapters_.Find(a => a.host_ == p.host_ && a.port_ == p.port_);
-                return a == null || p.facet_ != "" ? null : a.find(p.identity_);
+                ObjectAdapter adapter = adapters_.Find(a => a.host_ == p.host_ && a.port_ == p.port_);
+                return adapter == null || p.facet_ != "" ? null : adapter.find(p.identity_);
             }
         }
 
@@ -269,7 +269,7 @@ namespace IceInternal
             }
             catch(SocketException ex)
             {
-                throw new Ice.ConnectFailedException("connect failed: " + host + ":" + port + ": " + ex.Message, ex);
+                throw new Ice.ConnectFailedException("connect failed: " + ex.Message, ex);
             }
         }
 
