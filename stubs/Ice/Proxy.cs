@@ -127,8 +127,9 @@ namespace Ice
             os.writeString(facet_);
             os.writeString(operation);
             os.writeSize((int)mode);
-            os.writeSize(ctx == null ? 0 : ctx.Count);
-            foreach(KeyValuePair<string, string> e in ctx ?? emptyContext_)
+            ctx = ctx ?? emptyContext_;
+            os.writeSize(ctx.Count);
+            foreach(KeyValuePair<string, string> e in ctx)
             {
                 os.writeString(e.Key);
                 os.writeString(e.Value);
